@@ -1,0 +1,9 @@
+/// <summary>
+/// The colour of a hero or an enemy.
+/// </summary>
+public enum ColorType
+{
+    Red,
+    Green,
+    Blue
+}
