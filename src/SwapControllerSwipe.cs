@@ -33,7 +33,7 @@ public class SwapControllerSwipe : MonoBehaviour
     {
         // Restores the selected hero's color before dropping the selection.
         if(currentSelectedHero != null)
-            currentSelectedHero.renderer.material.color = c;
+            currentSelectedHero.hero.renderer.material.color = c;
         currentSelectedHero = null;
     }
  

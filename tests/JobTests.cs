@@ -212,6 +212,52 @@ public class JobTests : Play
     }
 
     [Fact]
+    public void swipeSwapsHeroesBetweenLanes()
+    {
+        launch("swipe");
+        scene.click("episode0");
+        scene.press(150, 800);
+        Assert.Equal(0.3f, game.r.renderer.material.color.a);
+        scene.release();
+        scene.press(150, 800);
+        scene.move(750, 800);
+        scene.release();
+        Assert.Equal(750, game.r.transform.position.x);
+        Assert.Equal(150, game.b.transform.position.x);
+        Assert.Equal(game.b, scene.lanes[0].hero);
+        Assert.Equal(game.r, scene.lanes[2].hero);
+        Assert.Equal(1, game.r.renderer.material.color.a);
+
+        Enemy e = enemy();
+        e.type = scene.lanes[(int)(e.transform.position.x / 300)].hero.type;
+        e.transform.position = new Vector3(e.transform.position.x, 320, 0);
+        scene.wait(1);
+        Assert.Equal(10, game.score);
+
+        scene.press(450, 800);
+        SwapControllerSwipe.Instance.reset();
+        Assert.Equal(1, game.g.renderer.material.color.a);
+    }
+
+    [Fact]
+    public void tapSwapsTwoHeroes()
+    {
+        launch("touch");
+        scene.press(150, 200);
+        scene.release();
+        Assert.Equal(0.3f, game.r.renderer.material.color.a);
+        scene.press(450, 200);
+        scene.release();
+        Assert.Equal(450, game.r.transform.position.x);
+        Assert.Equal(150, game.g.transform.position.x);
+        Assert.Equal(1, game.r.renderer.material.color.a);
+
+        scene.press(750, 200);
+        SwapControllerTouch.Instance.reset();
+        Assert.Equal(1, game.b.renderer.material.color.a);
+    }
+
+    [Fact]
     public void utilityClampsMapsAndPicks()
     {
         int v = 15;
