@@ -98,7 +98,7 @@ namespace UnityEngine
             get
             {
                 if (string.IsNullOrEmpty(path))
-                    path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "lane-game");
+                    path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "colour-game");
                 Directory.CreateDirectory(path);
                 return path;
             }
