@@ -182,11 +182,8 @@ namespace UnityEngine.SocialPlatforms
     // The signed-in player of the sign-in service.
     public class LocalUser
     {
-        public bool authenticated;
-
         public void Authenticate(Action<bool> callback)
         {
-            authenticated = true;
             Debug.Log("Social: signed in");
             callback(true);
         }
