@@ -99,12 +99,14 @@ public class JobTests : Play
         Enemy power = enemy();
         Enemy other = enemy(power);
         power.isPowerMode = true;
+        other.type = power.type;
         drag(power, hero(power.type));
         Assert.True(other.applyPowerUp);
         scene.wait(1);
         Assert.True(other.dead);
         Assert.Equal(20, game.score);
         Assert.Equal(1, scene.generator.levelSpeed);
+        Assert.Equal("2", new Counter[] { game.rc, game.gc, game.bc }[(int)other.type].textCount.text);
     }
 
     [Fact]
