@@ -264,7 +264,7 @@ public class GameScene
         Hero h = go.AddComponent<Hero>();
         h.type = type;
 
-        GameObject lane = make("Lane" + i, null, 150 + 300 * i, 800);
+        GameObject lane = new GameObject("Lane" + i);
         lane.transform.position = new Vector3(150 + 300 * i, 800, 10);
         lane.AddComponent<BoxCollider>().size = new Vector3(300, 1600, 10);
         lanes[i] = lane.AddComponent<LaneCollider>();
