@@ -85,8 +85,7 @@ public class Utility : MonoBehaviour
             totalWeight += weight * weight_range;
         }
  
-        // idx comes from the integer part of totalWeight. A total below 1 gives idx 0, which picks
-        // the first key with positive weight.
+        // idx is picked evenly from 0 to totalWeight.
         float idx = chooseValue (totalWeight);
  
       float weightSum = 0;
@@ -134,14 +133,11 @@ public class Utility : MonoBehaviour
  
     private static float chooseValue(float totalWeight)
     {
-    // Truncates the total, so 3.7 gives a range of 0 to 3.
-    int totalEntry = (int)totalWeight;
- 
-        if(totalEntry > 0 )
+        if(totalWeight > 0 )
         {
            // Grab a number out of totalWeight
             // ex: totalWeight = 3, so 0 to 3 is our range.
-            return UnityEngine.Random.Range(0f, 1f) * totalEntry;
+            return UnityEngine.Random.Range(0f, 1f) * totalWeight;
          }
  
         return 0;

@@ -2,6 +2,7 @@ using System.IO;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -269,6 +270,8 @@ public class JobTests : Play
         Assert.Equal(200, Utility.range(0, 10, 100, 200, 12));
         Assert.Equal(100, Utility.range(10, 0, 100, 200, 12));
         Assert.Equal(2, Utility.chooseFromDensity(new Dictionary<int, float> { { 1, 0 }, { 2, 5 } }));
+        Dictionary<int, float> small = new Dictionary<int, float> { { 1, 0.3f }, { 2, 0.3f } };
+        Assert.Contains(2, Enumerable.Range(0, 200).Select(i => Utility.chooseFromDensity(small)));
     }
 
     [Fact]
