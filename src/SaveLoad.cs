@@ -33,7 +33,7 @@ public class SaveLoad : MonoBehaviour
 		BinaryFormatter binaryFormatter = new BinaryFormatter ();
 		// File.Create overwrites any earlier save. Changing this fixed file name leaves existing
 		// saves unread.
-		FileStream file = File.Create (Application.persistentDataPath + "/changingLanes2.dat");
+		using FileStream file = File.Create (Application.persistentDataPath + "/changingLanes2.dat");
 		binaryFormatter.Serialize (file, obj);
 		Debug.Log ("Saving data to: " + Application.persistentDataPath + "/changingLanes2.dat");
 				
@@ -49,7 +49,7 @@ public class SaveLoad : MonoBehaviour
 		{
             BinaryFormatter binaryFormatter = new BinaryFormatter ();
             binaryFormatter.Binder = new SaveDataBinder ();
-            FileStream file = File.Open (Application.persistentDataPath + "/changingLanes2.dat", FileMode.Open);
+            using FileStream file = File.Open (Application.persistentDataPath + "/changingLanes2.dat", FileMode.Open);
             object obj = binaryFormatter.Deserialize (file);
             file.Close ();
             
