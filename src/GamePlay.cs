@@ -54,7 +54,7 @@ public class GamePlay : MonoBehaviour
       /// </summary>
       public GameData()
       {
-         episodeData = new EpisodeData[3];
+         episodeData = new EpisodeData[EpisodeUI.Instance.totalEpisodes];
          for(int i=0 ; i< EpisodeUI.Instance.totalEpisodes ; i++)
          {
             episodeData[i] = new EpisodeData();
@@ -268,17 +268,18 @@ public class GamePlay : MonoBehaviour
     /// <summary>
     /// In episode 1 the value grows with level. For example, at level 250 of 500 the curve is read
     /// at 0.5; if that gives 0.5, then 0.5 * 100 = 50, plus 10 is 60, capped at 100, so 60. The
-    /// cast truncates before the 10 is added. Every other episode always scores 10.
+    /// cast truncates before scorePerEnemy (10) is added. Every other episode always scores
+    /// scorePerEnemy.
     /// </summary>
     public int getScoreForEnemy()
     {
         if(EpisodeUI.Instance.currentEpisode == 1)
         {
-            return Mathf.Min((int)(curveScoreX.Evaluate((float)level / (float)maxLevel) * maxScoreX) + 10, maxScoreX) ;
+            return Mathf.Min((int)(curveScoreX.Evaluate((float)level / (float)maxLevel) * maxScoreX) + scorePerEnemy, maxScoreX) ;
         }
         else
         {
-            return 10;
+            return scorePerEnemy;
         }
     }
  
