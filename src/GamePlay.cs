@@ -275,7 +275,7 @@ public class GamePlay : MonoBehaviour
     {
         if(EpisodeUI.Instance.currentEpisode == 1)
         {
-            return Mathf.Min((int)(curveScoreX.Evaluate((float)level / (float)maxLevel) * maxScoreX) + scorePerEnemy, maxScoreX) ;
+            return Mathf.Min((int)(curveScoreX.Evaluate((float)level / maxLevel) * maxScoreX) + scorePerEnemy, maxScoreX) ;
         }
         else
         {
