@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Security.Cryptography;
-using System.Collections;
 using System.Collections.Generic;
  
 public class Utility : MonoBehaviour
@@ -74,8 +73,6 @@ public class Utility : MonoBehaviour
     {
         float weight_range = 1.0f;
  
-        ArrayList positionHoldr = new ArrayList();
- 
         // Weight range comes from sum of (weight / movement speed)
         // increaseing says like (weighting a / speed), in other words, the slower an enemy is, hte higher this weight range is.
       float totalWeight = 0;
@@ -104,8 +101,6 @@ public class Utility : MonoBehaviour
     public static object chooseFromDensity(Dictionary <object, float> final_matrix)
     {
         float weight_range = 1.0f;
- 
-        ArrayList positionHoldr = new ArrayList();
  
         // Weight range comes from sum of (weight / movement speed)
         // increaseing says like (weighting a / speed), in other words, the slower an enemy is, hte higher this weight range is.
